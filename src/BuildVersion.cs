@@ -5,7 +5,6 @@ public class BuildVersion : MonoBehaviour
 {
 	void Start ()
 	{
-        // Shows the application identifier, not a version number.
-        transform.gameObject.GetComponent<Text>().text = Application.identifier;
+        transform.gameObject.GetComponent<Text>().text = Application.version;
 	}
 }

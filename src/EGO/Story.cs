@@ -19,8 +19,8 @@ public class Story : MonoBehaviour {
 
 	void Start () {
 
-        // The story runs only in build scene index 3 while the room state is Train.
-        if (SceneManager.GetActiveScene().buildIndex == 3 && _gameO.rmState == GameOptions.roomState.Train)
+        // The story runs only in build scene index 3 while the room state is ChestMode1.
+        if (SceneManager.GetActiveScene().buildIndex == 3 && _gameO.rmState == GameOptions.roomState.ChestMode1)
         {
             Story1();
         }

@@ -1,0 +1,4 @@
+// Stand-in for Rewired: src only names the namespace in a using line.
+namespace Rewired
+{
+}

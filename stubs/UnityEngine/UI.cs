@@ -1,0 +1,39 @@
+// Stand-in for Unity's UI and event system components: the text, image and button state the scripts set and read.
+namespace UnityEngine.UI
+{
+	public class Text : Behaviour
+	{
+		string value = string.Empty;
+
+		public string text
+		{
+			get => value;
+			set
+			{
+				if (this.value != value && !string.IsNullOrEmpty(value))
+				{
+					Debug.Log("Text " + gameObject.name + ": " + value);
+				}
+				this.value = value;
+			}
+		}
+	}
+
+	public class Image : Behaviour
+	{
+		public Sprite sprite;
+		public Color color = new Color(1, 1, 1, 1);
+		public float fillAmount = 1;
+	}
+
+	public class Button : Behaviour
+	{
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	public class EventSystem : Behaviour
+	{
+	}
+}
