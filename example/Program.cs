@@ -88,7 +88,14 @@ public static class Program
 					&& (arg == null || x.GetParameters()[0].ParameterType.IsPrimitive || x.GetParameters()[0].ParameterType == typeof(string)));
 			if (m != null)
 			{
-				m.Invoke(b, arg == null ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) });
+				try
+				{
+					m.Invoke(b, arg == null ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) });
+				}
+				catch (TargetInvocationException e)
+				{
+					Debug.Log("Exception in " + method + ": " + e.InnerException);
+				}
 				return;
 			}
 		}

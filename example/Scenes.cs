@@ -149,7 +149,7 @@ public static class Scenes
 		menu.vrLevelsDelay = 2;
 	}
 
-	/// <summary>One builder for the six rooms and the nightmare room (room 0): the same UI, cameras and managers, and three found objects in rooms 1 to 6.</summary>
+	/// <summary>One builder for the six rooms and the nightmare room (room 0): the same UI, cameras and managers, and a drawer to look at, and three found objects in rooms 1 to 6.</summary>
 	static void Room(int room)
 	{
 		GameObject mainCamera = Make("Main Camera", null, true, "MainCamera");
@@ -219,6 +219,11 @@ public static class Scenes
 		key.canCraft = true;
 		key.craftWith = rope;
 		key.craftResult = keyOnRope;
+
+		GameObject drawer = Make("Drawer", null, true, "Selectable");
+		drawer.transform.position = new Vector3(0, 0, 5);
+		Add<BoxCollider>(drawer);
+		Interactive(drawer, new DialogUpdate { dialogText = "It's locked.", clearTime = 2 });
 
 		if (room > 0)
 		{

@@ -3,16 +3,17 @@ namespace UnityEngine.UI
 {
 	public class Text : Behaviour
 	{
-		string value = string.Empty;
+		string value = string.Empty, logged;
 
 		public string text
 		{
 			get => value;
 			set
 			{
-				if (this.value != value && !string.IsNullOrEmpty(value))
+				if (logged != value && !string.IsNullOrEmpty(value))
 				{
 					Debug.Log("Text " + gameObject.name + ": " + value);
+					logged = value;
 				}
 				this.value = value;
 			}
