@@ -48,7 +48,20 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool enableEmission;
+		bool emission;
+
+		public bool enableEmission
+		{
+			get => emission;
+			set
+			{
+				if (emission != value)
+				{
+					Debug.Log("Particles " + gameObject.name + ": emission " + (value ? "on" : "off"));
+				}
+				emission = value;
+			}
+		}
 
 		public bool isPlaying { get; private set; }
 
