@@ -224,6 +224,10 @@ public static class Scenes
 		drawer.transform.position = new Vector3(0, 0, 5);
 		Add<BoxCollider>(drawer);
 		Interactive(drawer, new DialogUpdate { dialogText = "It's locked.", clearTime = 2 });
+		GameObject sign = Make("AdSign", null, true, "Selectable");
+		sign.transform.position = new Vector3(0, 2, 5);
+		Add<BoxCollider>(sign);
+		Interactive(sign, new AdLoading(), new AdMobAd(), new ImmersvAd());
 
 		if (room > 0)
 		{

@@ -81,6 +81,7 @@ public class AdMobManager : MonoBehaviour
 			}
 
 			interstitial = new InterstitialAd(adUnitId);
+			isEventsReady = false;
 
 			RequestAd();
 		}
