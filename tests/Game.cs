@@ -15,13 +15,15 @@ public static class Game
 
 	public static GameOptions Options => Object.FindObjectOfType<GameOptions>();
 
-	/// <summary>Clears the saved prefs, sets the given ones, drops the kept managers and plays the main menu for a second.</summary>
+	/// <summary>Leaves the current scene, so none of its behaviours runs on the cleared prefs, clears the saved prefs, sets the given ones, drops the kept managers and plays the main menu for a second.</summary>
 	public static void Start(params (string key, int value)[] prefs)
 	{
 		if (Options)
 		{
 			Object.Destroy(Options.gameObject);
 		}
+		SceneManager.LoadScene("Loading");
+		Engine.Frame();
 		PlayerPrefs.DeleteAll();
 		foreach ((string key, int value) in prefs)
 		{
