@@ -178,7 +178,7 @@ namespace EGO
 		public void Room2Button()
 		{
 			
-			print("MISSING INTEGER ROOM 2 - " + PlayerPrefs.GetInt("MissingIntegerRoom2"));
+			print("MISSING INTEGER ROOM 2 - " + SaveProgress.instance.MissingIntegerRoom2);
 
 			ChoosePanel.SetActive(true);
 			sceneIndex = "2";
