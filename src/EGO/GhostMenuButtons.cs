@@ -296,8 +296,7 @@ namespace EGO {
 
 		public void NormalButton() {
 			ChooseModeOption.SetActive (false);
-			// sceneIndex is never assigned, so these analytics events are named just "Room" plus
-			// the suffix.
+			sceneIndex = (currentRoom + 1).ToString ();
 			GameAnalytics.NewProgressionEvent (GAProgressionStatus.Start, "Room" + sceneIndex);
 			GameAnalytics.NewDesignEvent ("Room" + sceneIndex + ":Normal");
 			_gameO.myState = GameOptions.gameState.normalMode;
@@ -311,6 +310,7 @@ namespace EGO {
 
 		public void VrButton() {
 			ChooseModeOption.SetActive (false);
+			sceneIndex = (currentRoom + 1).ToString ();
 			GameAnalytics.NewProgressionEvent (GAProgressionStatus.Start, "Room" + sceneIndex);
 			GameAnalytics.NewDesignEvent ("Room" + sceneIndex + ":VR");
 			_gameO.myState = GameOptions.gameState.vrMode;
