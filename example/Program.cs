@@ -59,6 +59,12 @@ public static class Program
 			case "wait":
 				Play(numbers[0]);
 				break;
+			case "mode":
+				UnityEngine.Object.FindObjectOfType<EGO.GameOptions>().myState = Enum.Parse<EGO.GameOptions.gameState>(arg);
+				break;
+			case "show":
+				Show(arg);
+				break;
 			case "notify":
 				UTNotifications.Manager.Instance.ScheduleNotification(DateTime.Now, "Notification", "Notification " + arg, int.Parse(arg), null, string.Empty);
 				break;
@@ -76,6 +82,28 @@ public static class Program
 		Input.Touch(to, TouchPhase.Moved);
 		Play(0.02f);
 		Input.Touch(to, TouchPhase.Ended);
+	}
+
+	/// <summary>Logs an object's state (found by a path of names from an active root): active or not, its parent and the public fields of its engine components.</summary>
+	static void Show(string path)
+	{
+		string[] names = path.Split('/');
+		Transform t = GameObject.Find(names[0])?.transform;
+		for (int i = 1; i < names.Length && t != null; i++)
+		{
+			t = t.Find(names[i]);
+		}
+		if (t == null)
+		{
+			Debug.Log("No object " + path);
+			return;
+		}
+		string state = path + ": " + (t.gameObject.activeSelf ? "active" : "inactive") + ", parent " + (t.parent ? t.parent.name : "none");
+		foreach (Component c in t.gameObject.GetComponents<Component>().Where(c => !(c is Transform) && c.GetType().Namespace.StartsWith("UnityEngine")))
+		{
+			state += "; " + c.GetType().Name + string.Concat(c.GetType().GetFields().Select(f => " " + f.Name + " " + f.GetValue(c)));
+		}
+		Debug.Log(state);
 	}
 
 	/// <summary>Clicks a UI button: calls the method of that name on the active behaviour that has it.</summary>

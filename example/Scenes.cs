@@ -274,7 +274,7 @@ public static class Scenes
 		Add<BoxCollider>(Asset("HintObject"));
 		foreach (string rarity in new[] { "Rare", "Common", "Uncommon" })
 		{
-			Add<MeshRenderer>(Asset("RandomGhosts" + rarity + "/Ghost"));
+			Add<MeshRenderer>(Asset("RandomGhosts" + rarity + "/" + rarity + "Ghost"));
 		}
 	}
 
