@@ -149,7 +149,7 @@ public static class Scenes
 		menu.vrLevelsDelay = 2;
 	}
 
-	/// <summary>One builder for the six rooms and the nightmare room (room 0): the same UI, cameras and managers, and a drawer to look at, and three found objects in rooms 1 to 6.</summary>
+	/// <summary>One builder for the six rooms and the nightmare room (room 0): the same UI, cameras and managers, a drawer to look at, a box that gives the coin and types its number, and three found objects in rooms 1 to 6.</summary>
 	static void Room(int room)
 	{
 		GameObject mainCamera = Make("Main Camera", null, true, "MainCamera");
@@ -173,6 +173,9 @@ public static class Scenes
 		GameObject number = Make("NumberAnimationImage", canvas.transform);
 		Add<Image>(number);
 		Add<AudioSource>(number);
+		GameObject label = Make("InventoryLabel", GameObject.Find("OpenCloseInventory").transform);
+		Add<Text>(label);
+		Add<Localization>(label).dialogText = "Inventory";
 		ui.Crosshair = GameObject.Find("Crosshair");
 		ui.dotForCrosshair = GameObject.Find("Dot").GetComponent<Image>();
 
@@ -215,7 +218,7 @@ public static class Scenes
 		InventoryItem key = Item("Key", true);
 		InventoryItem rope = Item("Rope", true);
 		InventoryItem keyOnRope = Item("KeyOnRope", false);
-		Item("Coin", true);
+		InventoryItem coin = Item("Coin", true);
 		key.canCraft = true;
 		key.craftWith = rope;
 		key.craftResult = keyOnRope;
@@ -224,6 +227,13 @@ public static class Scenes
 		drawer.transform.position = new Vector3(0, 0, 5);
 		Add<BoxCollider>(drawer);
 		Interactive(drawer, new DialogUpdate { dialogText = "It's locked.", clearTime = 2 });
+
+		GameObject box = Make("Box", null, true, "Selectable");
+		box.transform.position = new Vector3(0, 2, 5);
+		Add<BoxCollider>(box);
+		SharedGameObject picked = new SharedGameObject { Value = coin.gameObject };
+		Interactive(box, new PickSpecialAnimation { inventoryItem = picked }, new PickAnimation { inventoryItem = picked, HintForInventory = true },
+			new BehaviorDesigner.Runtime.Tasks.EGO.TextWriter { fullText = "1887", delay = 0.6f });
 
 		if (room > 0)
 		{

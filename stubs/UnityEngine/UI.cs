@@ -4,12 +4,20 @@ namespace UnityEngine.UI
 	public class Text : Behaviour
 	{
 		string value = string.Empty, logged;
+		float setAt;
 
 		public string text
 		{
 			get => value;
 			set
 			{
+				// Emptied in an earlier frame and not refilled in it, so shown empty: logged as cleared at the next set.
+				if (setAt != Time.time && this.value == string.Empty && !string.IsNullOrEmpty(logged))
+				{
+					Debug.Log("Text " + gameObject.name + " cleared");
+					logged = null;
+				}
+				setAt = Time.time;
 				if (logged != value && !string.IsNullOrEmpty(value))
 				{
 					Debug.Log("Text " + gameObject.name + ": " + value);
