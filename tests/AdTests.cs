@@ -10,23 +10,6 @@ using Xunit;
 
 public class AdTests
 {
-	/// <summary>What the engine logs while the action runs.</summary>
-	static string Log(System.Action action)
-	{
-		System.IO.TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			action();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return log.ToString();
-	}
-
 	static Transform AdLoadingBox => GameObject.Find("DialogText").transform.Find("AdLoading(Clone)");
 
 	[Theory]
@@ -36,7 +19,7 @@ public class AdTests
 	{
 		Game.Start();
 		Game.Load("Room2", mode);
-		string log = Log(() =>
+		string log = Game.Log(() =>
 		{
 			Game.Find<ObjectInteraction>("AdSign").Interact(null, Vector3.zero);
 			Engine.Run(1);
@@ -83,7 +66,7 @@ public class AdTests
 		AdMobAd task = new AdMobAd();
 		task.OnStart();
 
-		string log = Log(() => Assert.Equal(TaskStatus.Success, task.OnUpdate()));
+		string log = Game.Log(() => Assert.Equal(TaskStatus.Success, task.OnUpdate()));
 		Assert.Equal(shown, log.Contains("AdMob interstitial shown"));
 	}
 
@@ -95,7 +78,7 @@ public class AdTests
 		for (int i = 0; i < 2; i++)
 		{
 			InterstitialAd shown = ads.interstitial;
-			Assert.Contains("AdMob interstitial shown", Log(ads.ShowAdMobAd));
+			Assert.Contains("AdMob interstitial shown", Game.Log(ads.ShowAdMobAd));
 			Assert.NotSame(shown, ads.interstitial);
 			Assert.True(ads.interstitial.IsLoaded());
 		}
@@ -123,7 +106,7 @@ public class AdTests
 	{
 		Game.Start();
 		ImmersvManager immersv = ImmersvManager.instance;
-		Assert.Equal("Immersv ad played stereo", Log(() =>
+		Assert.Equal("Immersv ad played stereo", Game.Log(() =>
 		{
 			immersv.ShowAd();
 			immersv.ShowMonoscopicAd();
@@ -132,7 +115,7 @@ public class AdTests
 
 		immersv.CacheAd();
 		Assert.True(immersv.hasAd);
-		Assert.Equal("Immersv ad played monoscopic", Log(immersv.ShowMonoscopicAd).Trim());
+		Assert.Equal("Immersv ad played monoscopic", Game.Log(immersv.ShowMonoscopicAd).Trim());
 	}
 
 	[Fact]
@@ -154,7 +137,7 @@ public class AdTests
 		Game.Load("Room2", mode);
 		Game.Options.isPremium = true;
 		AdLoading loading = new AdLoading();
-		string log = Log(() =>
+		string log = Game.Log(() =>
 		{
 			loading.OnStart();
 			Assert.Equal(TaskStatus.Failure, loading.OnUpdate());

@@ -47,4 +47,21 @@ public static class Game
 	{
 		return GameObject.Find(name)?.GetComponent<T>();
 	}
+
+	/// <summary>What the game logs while the action runs.</summary>
+	public static string Log(System.Action action)
+	{
+		System.IO.TextWriter console = System.Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			System.Console.SetOut(console);
+		}
+		return log.ToString();
+	}
 }

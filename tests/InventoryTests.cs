@@ -179,10 +179,7 @@ public class InventoryTests
 		dialog.wantMeshDisable = !skinned;
 		dialog.wantSkinnetMeshDisable = skinned;
 		Text text = Game.Find<Text>("DialogText");
-		System.IO.TextWriter console = Console.Out;
-		System.IO.StringWriter log = new System.IO.StringWriter();
-		Console.SetOut(log);
-		try
+		string log = Game.Log(() =>
 		{
 			for (int run = 0; run < 2; run++)
 			{
@@ -193,14 +190,10 @@ public class InventoryTests
 				Assert.Equal("", text.text);
 				Assert.False(tree.enabled);
 			}
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
+		});
 		Assert.Equal(skinned, mesh.enabled);
 		Assert.Equal(!skinned, skin.enabled);
-		Assert.Equal(2, log.ToString().Split("design event: Room1:It's locked.:Selectable").Length - 1);
+		Assert.Equal(2, log.Split("design event: Room1:It's locked.:Selectable").Length - 1);
 	}
 
 	[Fact]

@@ -15,10 +15,7 @@ public class MenuTests
 	/// <summary>Clicks the buttons named ("esc": Escape), runs the seconds, gives the log.</summary>
 	public static string Play(MonoBehaviour menu, string actions, float seconds = 0)
 	{
-		TextWriter was = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
+		return Game.Log(() =>
 		{
 			foreach (string action in actions.Split(' ', StringSplitOptions.RemoveEmptyEntries))
 			{
@@ -33,12 +30,7 @@ public class MenuTests
 				}
 			}
 			Engine.Run(seconds);
-		}
-		finally
-		{
-			Console.SetOut(was);
-		}
-		return log.ToString();
+		});
 	}
 
 	static MenuVrButtons RoomMenu(int levels, params int[] room2)

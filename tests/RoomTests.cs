@@ -164,13 +164,9 @@ public class RoomTests
 		Text best = Scenes.Add<Text>(Make("BestTime"));
 		Scenes.Add<ShowBestTime>(best.gameObject).sRoom = "Room2";
 		Scenes.Add<UndloadResources>(Make("Unload"));
-		var stdout = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		Engine.Run(1);
-		Console.SetOut(stdout);
+		string log = Game.Log(() => Engine.Run(1));
 
-		Assert.Contains("Unused assets unloaded", log.ToString());
+		Assert.Contains("Unused assets unloaded", log);
 		Assert.Equal("Best time: 01:02:05", best.text);
 		Assert.InRange(sprite.color.r, 0.2f, 0.24f);
 		Assert.InRange(group.alpha, 0.49f, 0.51f);
