@@ -183,7 +183,7 @@ namespace UnityEngine
 					{
 						best = t;
 						found = true;
-						hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, transform = go.transform, distance = t };
+						hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, transform = go.transform };
 					}
 				}
 			}

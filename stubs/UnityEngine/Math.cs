@@ -249,6 +249,5 @@ namespace UnityEngine
 	{
 		public Vector3 point;
 		public Transform transform;
-		public float distance;
 	}
 }
