@@ -280,9 +280,12 @@ namespace UnityEngine
 			}
 		}
 
-		internal static GameObject Copy(GameObject original, Dictionary<Object, Object> map)
+		/// <summary>A copy of the tree under parent, named as a clone, not yet awake: the caller places it, then refreshes it.</summary>
+		internal static GameObject Copy(GameObject original, Transform parent)
 		{
-			GameObject go = Copy(original, map, null);
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+			GameObject go = Copy(original, map, parent);
+			go.name = original.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> pair in map.ToArray())
 			{
 				if (pair.Key is Component && !(pair.Key is Transform))

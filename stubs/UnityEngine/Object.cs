@@ -48,17 +48,14 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			GameObject copy = Engine.Copy(original as GameObject, new Dictionary<Object, Object>());
-			copy.name = original.name + "(Clone)";
+			GameObject copy = Engine.Copy(original as GameObject, null);
 			Engine.RefreshTree(copy);
 			return copy as T;
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
 		{
-			GameObject copy = Engine.Copy((GameObject)original, new Dictionary<Object, Object>());
-			copy.name = original.name + "(Clone)";
-			copy.transform.SetParent(parent);
+			GameObject copy = Engine.Copy((GameObject)original, parent);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			Engine.RefreshTree(copy);
