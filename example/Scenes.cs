@@ -5,6 +5,7 @@ using System.Reflection;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks.Basic;
 using BehaviorDesigner.Runtime.Tasks.EGO;
+using BehaviorDesigner.Runtime.Tasks.Unity.UnityGameObject;
 using EGO;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -149,7 +150,7 @@ public static class Scenes
 		menu.vrLevelsDelay = 2;
 	}
 
-	/// <summary>One builder for the six rooms and the nightmare room (room 0): the same UI, cameras and managers, a drawer to look at, a box that gives the coin and types its number, and three found objects in rooms 1 to 6.</summary>
+	/// <summary>One builder for the six rooms and the nightmare room (room 0): the same UI, cameras and managers, a drawer to look at, a box that gives the coin and types its number, and three found objects in rooms 1 to 6, each hidden on resume once saved; the nightmare room holds its scare, ghost attacker and ghost instead.</summary>
 	static void Room(int room)
 	{
 		GameObject mainCamera = Make("Main Camera", null, true, "MainCamera");
@@ -178,6 +179,7 @@ public static class Scenes
 		Add<Localization>(label).dialogText = "Inventory";
 		ui.Crosshair = GameObject.Find("Crosshair");
 		ui.dotForCrosshair = GameObject.Find("Dot").GetComponent<Image>();
+		ui.dotForCrosshair.sprite = Resources.Load<Sprite>("Dot");
 
 		GameObject holder = Make("InventoryRoot", canvas.transform);
 		GameObject barCanvas = Make("InventoryCanvas", holder.transform);
@@ -230,7 +232,7 @@ public static class Scenes
 		GameObject sign = Make("AdSign", null, true, "Selectable");
 		sign.transform.position = new Vector3(0, 2, 5);
 		Add<BoxCollider>(sign);
-		Interactive(sign, new AdLoading(), new AdMobAd(), new ImmersvAd());
+		Interactive(sign, new AdLoading(), new AdMobAd(), new ImmersvAd(), new BehaviorDesigner.Runtime.Tasks.EGO.TextWriter { fullText = "2413", delay = 0.6f });
 
 		GameObject box = Make("Box", null, true, "Selectable");
 		box.transform.position = new Vector3(-2, 2, 5);
@@ -252,7 +254,32 @@ public static class Scenes
 				Add<InteractionController>(found);
 				Interactive(found, new SaveCurrentObject { value = i, type = (SaveCurrentObject.ChooseRoom)(room - 1) },
 					new DialogUpdate { dialogText = "You found it!", clearTime = 2 });
+				found.AddComponent<BehaviorTree>().tasks.AddRange(new BehaviorDesigner.Runtime.Tasks.Task[] { new CheckRoomMode { type = CheckRoomMode.ChooseRoomMode.resume },
+					new CheckSaveObject { type = (CheckSaveObject.ChooseRoom)(room - 1), checkForValue = i }, new SetActive { active = false } });
 			}
+		}
+		else
+		{
+			GameObject scare = Make("Scare");
+			Add<Animator>(scare);
+			GameObject face = Make("ScareFace", scare.transform);
+			face.transform.position = new Vector3(-2, 0, 5);
+			Add<MeshRenderer>(face);
+			NightmareAnimationActivator nightmare = Add<NightmareAnimationActivator>(face);
+			nightmare.ghostChainsawSounds = Make("GhostChainsawSounds", scare.transform, false);
+			nightmare.backfaceCull2 = Make("Blood", scare.transform, false);
+			nightmare.story2 = Make("StoryPanel", canvas.transform, false);
+			nightmare.story2FadeOut = Make("StoryFadeOut", canvas.transform, false);
+			GameObject attacker = Make("GhostAttacker");
+			attacker.transform.position = new Vector3(2, 0, 5);
+			Add<MeshRenderer>(attacker);
+			Add<NightmareGhostActivator>(attacker).ghostAttack2 = Make("GhostAttack", attacker.transform, false);
+			GameObject ghost = Make("Ghost");
+			ghost.transform.position = new Vector3(0, -2, 5);
+			Add<MeshRenderer>(ghost);
+			Add<Animator>(ghost);
+			Add<AudioSource>(ghost);
+			Add<GhostTrigger>(ghost).delayTime = 1;
 		}
 	}
 

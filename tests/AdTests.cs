@@ -29,6 +29,9 @@ public class AdTests
 		Assert.True(ImmersvManager.instance.hasAd);
 		Assert.Equal(new Vector3(scale, scale, scale), AdLoadingBox.localScale);
 		Assert.Equal(mode == GameOptions.gameState.vrMode, AdMobManager.instance.adReady);
+		Assert.True(Game.Options.disableChangeMode);
+		Engine.Run(2);
+		Assert.False(Game.Options.disableChangeMode);
 	}
 
 	[Theory]

@@ -120,7 +120,7 @@ public class InventoryTests
 		Assert.Equal("Key_Icon", crosshair.sprite.name);
 		Assert.Equal("Key_Selected", Slot(0).sprite.name);
 		holder.ToggleSelectItem(0);
-		Assert.Null(crosshair.sprite);
+		Assert.Equal("Dot", crosshair.sprite.name);
 	}
 
 	[Fact]

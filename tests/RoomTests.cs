@@ -106,44 +106,32 @@ public class RoomTests
 	[Theory]
 	[InlineData(2, 4)]
 	[InlineData(6, 6)]
-	public void VisibleObjectsPlayTheirEffectsOnce(int unlocked, int unlockedAfter)
+	public void TheNightmareRoomPlaysItsScareOnceInView(int unlocked, int unlockedAfter)
 	{
 		Game.Start(("LevelsUnlocked", unlocked));
-		Game.Load("Room1");
-		GameObject ghost = Make("Ghost", -1);
-		Scenes.Add<MeshRenderer>(ghost);
-		Animator show = Scenes.Add<Animator>(ghost);
-		AudioSource sound = Scenes.Add<AudioSource>(ghost);
-		Scenes.Add<GhostTrigger>(ghost).delayTime = 0.5f;
-		GameObject scare = Make("Scare");
-		Animator scareAnimator = Scenes.Add<Animator>(scare);
-		GameObject face = Make("Face", 0, 5, scare.transform);
-		Scenes.Add<MeshRenderer>(face);
-		NightmareAnimationActivator nightmare = Scenes.Add<NightmareAnimationActivator>(face);
-		GameObject chainsaw = nightmare.ghostChainsawSounds = Scenes.Make("Chainsaw", null, false);
-		GameObject blood = nightmare.backfaceCull2 = Scenes.Make("Blood", null, false);
-		GameObject story = nightmare.story2 = Scenes.Make("Story2", null, false);
-		nightmare.story2FadeOut = Scenes.Make("Story2FadeOut", null, false);
-		GameObject attacker = Make("Attacker", 1);
-		Scenes.Add<MeshRenderer>(attacker);
-		GameObject attack = Scenes.Add<NightmareGhostActivator>(attacker).ghostAttack2 = Scenes.Make("GhostAttack", null, false);
-
+		SceneManager.LoadScene("RoomNightmare");
 		Engine.Run(0.06f);
-		Assert.False(attack.activeSelf || chainsaw.activeSelf);
+		Animator show = Game.Find<Animator>("Ghost");
+		NightmareAnimationActivator nightmare = Game.Find<NightmareAnimationActivator>("ScareFace");
+		GameObject attack = Game.Find<NightmareGhostActivator>("GhostAttacker").ghostAttack2;
+		Assert.False(attack.activeSelf || nightmare.ghostChainsawSounds.activeSelf);
 		Engine.Run(0.34f);
-		Assert.True(attack.activeSelf && chainsaw.activeSelf && scareAnimator.GetBool("GhostScare"));
-		Assert.False(show.GetBool("ShowGhost") || blood.activeSelf);
-		Engine.Run(0.3f);
-		Assert.True(show.GetBool("ShowGhost") && sound.isPlaying && blood.activeSelf);
-		Assert.False(story.activeSelf);
+		Assert.True(attack.activeSelf && nightmare.ghostChainsawSounds.activeSelf && Game.Find<Animator>("Scare").GetBool("GhostScare"));
+		Assert.False(nightmare.backfaceCull2.activeSelf);
+		Engine.Run(0.4f);
+		Assert.True(nightmare.backfaceCull2.activeSelf);
+		Assert.False(show.GetBool("ShowGhost"));
+		Engine.Run(0.4f);
+		Assert.True(show.GetBool("ShowGhost") && show.GetComponent<AudioSource>().isPlaying);
+		Assert.False(nightmare.story2.activeSelf);
 
 		show.SetBool("ShowGhost", false);
-		ghost.GetComponent<MeshRenderer>().enabled = false;
+		show.GetComponent<MeshRenderer>().enabled = false;
 		Engine.Frame();
-		ghost.GetComponent<MeshRenderer>().enabled = true;
+		show.GetComponent<MeshRenderer>().enabled = true;
 		Engine.Run(1.5f);
 		Assert.False(show.GetBool("ShowGhost"));
-		Assert.True(story.activeSelf);
+		Assert.True(nightmare.story2.activeSelf && nightmare.story2FadeOut.activeSelf);
 		Assert.Equal(unlocked, PlayerPrefs.GetInt("LevelsUnlocked"));
 
 		Engine.Run(4);

@@ -108,6 +108,7 @@ public class SaveTests
 		Vector3 aim = GameObject.Find(target).transform.position - hand.position;
 		Assert.True(Vector3.Distance(hand.rotation * new Vector3(0, 0, 1), aim.normalized) < 0.001f);
 		Assert.True(Game.Find<ParticleSystem>(target).enableEmission);
+		Assert.Equal(resume, GameObject.Find("2") == null);
 
 		GameObject.Find(target).SetActive(false);
 		Engine.Frame();

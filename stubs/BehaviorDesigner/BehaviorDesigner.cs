@@ -1,4 +1,4 @@
-// Stand-in for the Behavior Designer runtime: a BehaviorTree runs its task list in order as one sequence, one tick per frame.
+// Stand-in for the Behavior Designer runtime: a BehaviorTree runs its task list in order as one sequence, one tick per frame; SetActive is its one built-in task.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -206,6 +206,17 @@ namespace BehaviorDesigner.Runtime.ObjectDrawers
 
 namespace BehaviorDesigner.Runtime.Tasks.Unity.UnityGameObject
 {
+	public class SetActive : Action
+	{
+		public SharedGameObject targetGameObject;
+		public SharedBool active;
+
+		public override TaskStatus OnUpdate()
+		{
+			GetDefaultGameObject(targetGameObject?.Value).SetActive(active.Value);
+			return TaskStatus.Success;
+		}
+	}
 }
 
 namespace BehaviorDesigner.Runtime.Tasks.Unity.UnityTransform
