@@ -23,7 +23,12 @@ public class InventoryTests
 
 	static string Names(InventoryHolder holder) => string.Join(",", holder.GetInventoryList().Select(i => i.name));
 
-	static void Play(Task task) => Scenes.Interactive(Scenes.Make("Thing"), task).onInteractBT.EnableBehavior();
+	static BehaviorTree Play(Task task)
+	{
+		BehaviorTree tree = Scenes.Interactive(Scenes.Make("Thing"), task).onInteractBT;
+		tree.EnableBehavior();
+		return tree;
+	}
 
 	static SharedGameObject Coin => new SharedGameObject { Value = GameObject.Find("Coin") };
 
@@ -197,6 +202,21 @@ public class InventoryTests
 	}
 
 	[Fact]
+	public void ADialogWithNoTextBoxStillEndsAndReports()
+	{
+		Room();
+		GameObject.Find("DialogText").name = "Elsewhere";
+		BehaviorTree tree = GameObject.Find("Drawer").GetComponent<BehaviorTree>();
+		string log = Game.Log(() =>
+		{
+			tree.EnableBehavior();
+			Engine.Run(2.1f);
+		});
+		Assert.False(tree.enabled);
+		Assert.Contains("design event: Room1:It's locked.:Selectable", log);
+	}
+
+	[Fact]
 	public void WriterTypesBlocksModeChangesThenHides()
 	{
 		Room();
@@ -222,14 +242,18 @@ public class InventoryTests
 		Room(mode);
 		TrackGUI bar = Game.Find<TrackGUI>("InventoryBar");
 		Transform icon = GameObject.Find("PickAnimationImage").transform;
-		Play(new PickAnimation { inventoryItem = Coin, HintForInventory = hint });
-		Engine.Run(1.9f);
-		Assert.Equal("Coin_Icon", icon.GetComponent<Image>().sprite.name);
-		Assert.Equal(80, icon.localPosition.x, 0);
-		Assert.True(bar.isInventoryOpen && Game.Options.disableChangeMode);
-		Engine.Run(0.2f);
-		Assert.Equal(500, icon.localPosition.y);
-		Assert.False(bar.isInventoryOpen || Game.Options.disableChangeMode);
+		BehaviorTree tree = Play(new PickAnimation { inventoryItem = Coin, HintForInventory = hint });
+		for (int run = 0; run < 2; run++)
+		{
+			tree.EnableBehavior();
+			Engine.Run(1.9f);
+			Assert.Equal("Coin_Icon", icon.GetComponent<Image>().sprite.name);
+			Assert.Equal(80, icon.localPosition.x, 0);
+			Assert.True(bar.isInventoryOpen && Game.Options.disableChangeMode);
+			Engine.Run(0.2f);
+			Assert.Equal(500, icon.localPosition.y);
+			Assert.False(bar.isInventoryOpen || Game.Options.disableChangeMode);
+		}
 		Assert.Equal(shown, bar.LookDownForInventory.activeSelf);
 	}
 
@@ -238,11 +262,15 @@ public class InventoryTests
 	{
 		Room();
 		Animator animator = Game.Find<Animator>("PickSpecialAnimation");
-		Play(new PickSpecialAnimation { inventoryItem = Coin });
-		Engine.Run(0.9f);
-		Assert.True(animator.GetBool("play"));
-		Assert.Equal("Coin_Icon", Game.Find<Image>("PickSpecialImage").sprite.name);
-		Engine.Run(0.2f);
-		Assert.False(animator.GetBool("play"));
+		BehaviorTree tree = Play(new PickSpecialAnimation { inventoryItem = Coin });
+		for (int run = 0; run < 2; run++)
+		{
+			tree.EnableBehavior();
+			Engine.Run(0.9f);
+			Assert.True(animator.GetBool("play"));
+			Assert.Equal("Coin_Icon", Game.Find<Image>("PickSpecialImage").sprite.name);
+			Engine.Run(0.2f);
+			Assert.False(animator.GetBool("play"));
+		}
 	}
 }

@@ -30,7 +30,7 @@ namespace EGO {
 			if(clearTime > 0){
 				clearTime -= Time.deltaTime;
 			}
-			if(clearTime < 0){
+			if(clearTime < 0 && dText != null){
 			dText.GetComponent<Text>().text = string.Empty;
 			}
 		}

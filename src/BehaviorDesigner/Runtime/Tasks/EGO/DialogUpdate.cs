@@ -24,7 +24,7 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
 
         public override void OnStart()
         {
-            // Stores the inspector duration so clearTime can be restored after each countdown.
+            // Restarts the countdown from the inspector duration on each run.
             clTime = clearTime;
             dText = GameObject.Find("DialogText");
 
@@ -57,13 +57,12 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
             }
 
             // The countdown runs every tick, including ticks where nothing was written.
-            clearTime -= Time.deltaTime;
-            if (clearTime < 0)
+            clTime -= Time.deltaTime;
+            if (clTime < 0)
             {
 
-                dText.GetComponent<Text>().text = string.Empty;
-                // This restores the full duration for the next run.
-                clearTime = clTime;
+                if (dText != null)
+                    dText.GetComponent<Text>().text = string.Empty;
 
                 // The design event is "Scene:dialogKey:tag", for example "Room1:intro:Player".
                 gameAnalyticsValue = SceneManager.GetActiveScene().name + ":" + dialogText + ":" + gameObject.tag;

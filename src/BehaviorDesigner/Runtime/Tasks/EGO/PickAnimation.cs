@@ -26,6 +26,7 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
 
 		private float speed = 5;
 		private float timeLeft = 2.0f;
+		private float animationTime = 2.0f;
 
 
 		public override void OnStart()
@@ -42,6 +43,7 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
 			}
 
 			pickAnimationGameobject.transform.localPosition = Vector3.zero;
+			timeLeft = animationTime;
 
 		}
 
@@ -81,7 +83,7 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
 
 		public override void OnReset()
 		{
-			timeLeft = 0.8f;
+			animationTime = 0.8f;
 			inventoryItem = null;
 			speed = 6;
 		}

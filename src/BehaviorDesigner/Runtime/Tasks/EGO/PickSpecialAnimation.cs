@@ -16,6 +16,7 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
         public SharedGameObject inventoryItem;
 
         private float timeLeft = 1;
+        private float animationTime = 1;
 
         GameObject pickSpecialImage, pickSpecialAnimation;
         InventoryItem _itm;
@@ -34,6 +35,7 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
             GameObject i = GetDefaultGameObject(inventoryItem.Value);
             if(i != null)    
                 _itm = i.GetComponent<InventoryItem>();
+            timeLeft = animationTime;
         }
 
         public override TaskStatus OnUpdate()
@@ -63,7 +65,7 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
         public override void OnReset()
         {
             // The countdown is 0.8 seconds after a reset, not the 1 second set at construction.
-            timeLeft = 0.8f;
+            animationTime = 0.8f;
         }
     }
 }
