@@ -1,3 +1,4 @@
+using System.Collections;
 using BehaviorDesigner.Runtime;
 using EGO;
 using UnityEngine;
@@ -8,6 +9,17 @@ using Xunit;
 public class InputTests
 {
 	static ObjectInteraction Drawer => Game.Find<ObjectInteraction>("Drawer");
+
+	class Counted : ObjectInteraction
+	{
+		public int interactions;
+
+		protected override IEnumerator OnInteract(GameObject source, Vector3 hitPos)
+		{
+			interactions++;
+			yield return null;
+		}
+	}
 
 	static GameObject Loading => GameObject.Find("Canvas").transform.Find("Loading(Clone)")?.gameObject;
 
@@ -50,6 +62,23 @@ public class InputTests
 		Engine.Run(2.1f);
 		Assert.False(Drawer.onInteractBT.isActiveAndEnabled);
 		Assert.False(Drawer.IsBusy());
+	}
+
+	[Fact]
+	public void ATapInteractsOnceWithAnObjectThatBothCastsHit()
+	{
+		Room(GameOptions.gameState.normalMode);
+		GameObject thing = Scenes.Make("Thing");
+		thing.transform.position = new Vector3(2, 2, 5);
+		thing.layer = 8;
+		thing.AddComponent<BoxCollider>();
+		Counted counted = thing.AddComponent<Counted>();
+		Game.Find<InputManager>("GameManager").cameraLayerMask = new LayerMask { value = 1 << 8 };
+
+		Touch(new Vector2(1334, 914));
+		Release(new Vector2(1334, 914));
+
+		Assert.Equal(1, counted.interactions);
 	}
 
 	[Theory]

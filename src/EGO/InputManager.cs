@@ -280,14 +280,16 @@ namespace EGO {
 				cameraRay = vrCamera.ScreenPointToRay(pointPosition);
 			}
 
-			// Both a masked and an unmasked cast run, so an object reached by both is interacted
-			// with twice in one tap.
+			// Both a masked and an unmasked cast run; an object reached by both is interacted
+			// with once.
+			ObjectInteraction tapped = null;
 			if (Physics.Raycast(cameraRay, out hitInfo,  Mathf.Infinity, cameraLayerMask))
 			{
 				Debug.Log("CLICK ON 3D object");
 				ObjectInteraction[] listO = FindInteractions(hitInfo);
 				if (listO != null && listO.Length > 0)
 				{
+				tapped = listO[0];
 				listO[0].Interact(null, hitInfo.point);
 				}
 			}
@@ -296,7 +298,7 @@ namespace EGO {
 			{
 				Debug.Log("CLICK ON 3D object");
 				ObjectInteraction[] listO = FindInteractions(hitInfo);
-				if (listO != null && listO.Length > 0)
+				if (listO != null && listO.Length > 0 && listO[0] != tapped)
 				{
 				listO[0].Interact(null, hitInfo.point);
 				}
