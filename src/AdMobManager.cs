@@ -16,6 +16,8 @@ public class AdMobManager : MonoBehaviour
 
 	void OnDisable()
 	{
+		if (interstitial == null)
+			return;
 		interstitial.OnAdClosed -= Interstitial_OnAdClosed;
 		interstitial.OnAdOpening -= Interstitial_OnAdOpening;
 		interstitial.OnAdLoaded -= Interstitial_OnAdLoaded;

@@ -60,6 +60,17 @@ public class MenuTests
 		Assert.Equal("MenuVR", SceneManager.GetActiveScene().name);
 	}
 
+	[Fact]
+	public void InVrTheMainMenuRestartsAndKeepsItsTexts()
+	{
+		CoreX.CxApi.VR.EnableVR(true);
+		string log = Game.Log(() => Game.Start());
+
+		Assert.Contains("CoreX VR disabled", log);
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal("Inventory", TextInitialization.instance.dictionary["Inventory"]);
+	}
+
 	[Theory]
 	[InlineData(0, false, true)]
 	[InlineData(0, true, false)]

@@ -40,8 +40,9 @@ namespace EGO
 
 		void Start()
 		{
-			// Start still runs on a second instance, so it also survives loads and reads a config
-			// that was never set.
+			// A second instance loads nothing and is not kept across loads.
+			if (instance != this)
+				return;
 			DontDestroyOnLoad(gameObject);
 			dictionary = new Dictionary<string, string>();
 			countElements = getCountKeys("data");
