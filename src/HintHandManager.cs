@@ -114,9 +114,8 @@ public class HintHandManager : MonoBehaviour {
 			if (SceneManager.GetActiveScene ().buildIndex != 10) {
 				if (SceneManager.GetActiveScene ().buildIndex != 9) {
 					if (hintHand != null) {
-						if (hintHand.activeSelf == true) {
-							// The tag is looked up twice and is not null-checked here, unlike
-							// Update.
+						// As in Update, the hand points only while an object has the missing tag.
+						if (hintHand.activeSelf == true && GameObject.FindGameObjectWithTag (missingObjectInScene.ToString ()) != null) {
 							hintHand.transform.LookAt (GameObject.FindGameObjectWithTag (missingObjectInScene.ToString ()).transform.position);
 							GameObject.FindGameObjectWithTag (missingObjectInScene.ToString ()).GetComponent<ParticleSystem> ().enableEmission = true;
 						}

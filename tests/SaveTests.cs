@@ -129,6 +129,19 @@ public class SaveTests
 	}
 
 	[Fact]
+	public void TheHintHandStaysQuietWhenNothingHasTheMissingTag()
+	{
+		Game.Start();
+		Game.Options.activateHintHand = true;
+		SceneManager.LoadScene("Room1");
+		Engine.Frame();
+		GameObject.Find("0").tag = "Untagged";
+
+		Assert.DoesNotContain("Exception", Game.Log(() => Engine.Run(1)));
+		Assert.Null(GameObject.Find("HintHand"));
+	}
+
+	[Fact]
 	public void OutsideTheRoomsTheHintHandIsSwitchedOff()
 	{
 		Game.Start();
@@ -182,6 +195,8 @@ public class SaveTests
 		BoxCollider collider = box.AddComponent<BoxCollider>();
 		collider.center = new Vector3(1, 2, 3);
 		collider.size = new Vector3(0.5f, 1, 2);
+		Transform lid = new GameObject("Lid").transform;
+		lid.parent = box.transform;
 		HintController hint = box.AddComponent<HintController>();
 		hint.thinX = thinX;
 		hint.thinY = thinY;
@@ -195,5 +210,6 @@ public class SaveTests
 			Assert.Equal(collider.center, hintBox.localPosition);
 			Assert.Equal(new Vector3(x, y, z), hintBox.GetComponent<BoxCollider>().size);
 		}
+		Assert.Equal(Vector3.zero, lid.localPosition);
 	}
 }

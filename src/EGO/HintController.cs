@@ -45,12 +45,10 @@ namespace EGO{
 		{
 			if (_gameO.isHintOn == true)
 			{
-				// Assumes the object has no children before this, since the new object is read
-				// back as child 0.
 				GameObject hintObjectTemp = Instantiate (Resources.Load("HintObject") as GameObject);
 				hintObjectTemp.transform.parent = gameObject.transform;
 				
-				hintObject = gameObject.transform.GetChild (0).gameObject;
+				hintObject = hintObjectTemp;
 					
 				thisGameObjectCollider = gameObject.GetComponent<BoxCollider> ();
 				

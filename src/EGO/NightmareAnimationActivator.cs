@@ -24,8 +24,13 @@ namespace EGO
 		}
 	
 
+		bool isActivated;
+
 		void OnBecameVisible () 
 		{
+			if (isActivated)
+				return;
+			isActivated = true;
 			Invoke("ActivateGhost", 0.1f);
 		}
 
