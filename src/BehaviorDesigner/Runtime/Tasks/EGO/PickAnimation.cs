@@ -25,7 +25,7 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
 		private Vector3 desiredPosition;
 
 		private float speed = 5;
-		private float timeLeft = 2.0f;
+		private float timeLeft;
 		private float animationTime = 2.0f;
 
 

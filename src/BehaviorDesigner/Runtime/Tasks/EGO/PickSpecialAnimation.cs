@@ -15,7 +15,7 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
     {
         public SharedGameObject inventoryItem;
 
-        private float timeLeft = 1;
+        private float timeLeft;
         private float animationTime = 1;
 
         GameObject pickSpecialImage, pickSpecialAnimation;
