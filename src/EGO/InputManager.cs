@@ -93,7 +93,7 @@ namespace EGO {
 			// instead of adding one per frame.
 			if (GameObject.Find("Canvas").gameObject.transform.Find("Loading(Clone)") == null)
 			{
-				loading = Instantiate(Resources.Load<GameObject>("Loading")) as GameObject;
+				loading = Instantiate(Resources.Load<GameObject>("Loading"));
 				loading.transform.SetParent(GameObject.Find("Canvas").transform);
 				loading.transform.localPosition = new Vector3(0,0,0);
 				loading.transform.rotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);

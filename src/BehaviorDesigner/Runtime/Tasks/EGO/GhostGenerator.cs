@@ -83,7 +83,7 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
 					// Drop only when the roll is at or under the chance slider.
 					if (ghostRandom <= chanceToDropGhost)
 					{
-						GameObject RareGhost = rareGhostsList [Random.Range (0, rareGhostsList.Count)] as GameObject;
+						GameObject RareGhost = rareGhostsList [Random.Range (0, rareGhostsList.Count)];
 						Ghost = Object.Instantiate (RareGhost, path.transform.position, path.transform.rotation, path.transform);
 						path.GetComponent<Animator> ().SetBool ("run", true);
 						Debug.Log ("Rare ghost drop");
@@ -97,7 +97,7 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
 
 					if (ghostRandom <= chanceToDropGhost)
 					{
-						GameObject CommonGhost = commonGhostsList [Random.Range (0, commonGhostsList.Count)] as GameObject;
+						GameObject CommonGhost = commonGhostsList [Random.Range (0, commonGhostsList.Count)];
 						Ghost = Object.Instantiate (CommonGhost, path.transform.position, path.transform.rotation, path.transform);
 						path.GetComponent<Animator> ().SetBool ("run", true);
 						Debug.Log ("Common ghost drop");
@@ -111,7 +111,7 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
 
 					if (ghostRandom <= chanceToDropGhost)
 					{
-						GameObject UncommonGhost = uncommonGhostsList [Random.Range (0, uncommonGhostsList.Count)] as GameObject;
+						GameObject UncommonGhost = uncommonGhostsList [Random.Range (0, uncommonGhostsList.Count)];
 						Ghost = Object.Instantiate (UncommonGhost, path.transform.position, path.transform.rotation, path.transform);
 						path.GetComponent<Animator> ().SetBool ("run", true);
 						Debug.Log ("Uncommon ghost drop");
