@@ -45,16 +45,14 @@ namespace EGO{
 		{
 			if (_gameO.isHintOn == true)
 			{
-				GameObject hintObjectTemp = Instantiate (Resources.Load("HintObject") as GameObject);
-				hintObjectTemp.transform.parent = gameObject.transform;
-				
-				hintObject = hintObjectTemp;
+				hintObject = Instantiate (Resources.Load("HintObject") as GameObject);
+				hintObject.transform.parent = gameObject.transform;
 					
 				thisGameObjectCollider = gameObject.GetComponent<BoxCollider> ();
 				
 				setSize();
 				
-				hintObject.transform.localPosition = new Vector3 (thisGameObjectCollider.center.x, thisGameObjectCollider.center.y, thisGameObjectCollider.center.z);
+				hintObject.transform.localPosition = thisGameObjectCollider.center;
 				// An all-zero quaternion, not identity; Unity normalizes it when assigned.
 				hintObject.transform.localRotation = new Quaternion (0,0,0,0);
 				hintObject.transform.localScale = new Vector3 (1f,1f,1f);

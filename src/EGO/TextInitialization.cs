@@ -96,14 +96,12 @@ namespace EGO
 
 		public string getValue(string dialogName, int pageIndex)
 		{
-			string text = config[dialogName][pageIndex]["value"];
-			return text;
+			return config[dialogName][pageIndex]["value"];
 		}
 
 		public string getKeys(string dialogName, int pageIndex)
 		{
-			string text = config[dialogName][pageIndex]["key"];
-			return text;
+			return config[dialogName][pageIndex]["key"];
 		}
 
 		public int getCountKeys(string key)
