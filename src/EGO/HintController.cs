@@ -55,7 +55,7 @@ namespace EGO{
 				hintObject.transform.localPosition = thisGameObjectCollider.center;
 				// An all-zero quaternion, not identity; Unity normalizes it when assigned.
 				hintObject.transform.localRotation = new Quaternion (0,0,0,0);
-				hintObject.transform.localScale = new Vector3 (1f,1f,1f);
+				hintObject.transform.localScale = Vector3.one;
 				hintObject.GetComponent<BoxCollider> ().size = new Vector3 (sizeX, sizeY, sizeZ);
 			}
 

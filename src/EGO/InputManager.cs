@@ -95,9 +95,9 @@ namespace EGO {
 			{
 				loading = Instantiate(Resources.Load<GameObject>("Loading"));
 				loading.transform.SetParent(GameObject.Find("Canvas").transform);
-				loading.transform.localPosition = new Vector3(0,0,0);
+				loading.transform.localPosition = Vector3.zero;
 				loading.transform.rotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
-				loading.transform.localScale = new Vector3(1,1,1);
+				loading.transform.localScale = Vector3.one;
 			}
 		}
 

@@ -82,7 +82,7 @@ public class TrackGUI : MonoBehaviour
 				// follows the view.
 				gameObject.transform.parent.parent.parent = uiCamera.transform;
 				gameObject.transform.parent.parent.rotation = uiCamera.transform.rotation;
-				gameObject.transform.parent.parent.transform.localPosition = new Vector3(0.0f,0.0f,0.0f);
+				gameObject.transform.parent.parent.transform.localPosition = Vector3.zero;
 
 				gameObject.transform.parent.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
 
@@ -107,9 +107,9 @@ public class TrackGUI : MonoBehaviour
               
 				gameObject.transform.parent.parent.parent = UI.transform;
 
-				UI.transform.position = new Vector3(0.0f,0.0f,0.0f);
+				UI.transform.position = Vector3.zero;
 				gameObject.transform.parent.parent.transform.localRotation = new Quaternion(0.0f,0.0f,0.0f,0.0f);
-				gameObject.transform.parent.parent.transform.localPosition = new Vector3(0.0f,0.0f,0.0f);
+				gameObject.transform.parent.parent.transform.localPosition = Vector3.zero;
 
 
 

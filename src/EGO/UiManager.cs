@@ -65,7 +65,7 @@ namespace EGO {
 		{
 			// Outside VR the canvas is moved to the world origin.
 			if (!isVR ()) {
-				this.gameObject.transform.position = new Vector3 (0, 0, 0);
+				this.gameObject.transform.position = Vector3.zero;
 			}
 		}
 			

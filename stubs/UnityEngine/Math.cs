@@ -32,7 +32,7 @@ namespace UnityEngine
 
 		public static Vector3 zero => new Vector3(0, 0, 0);
 
-		internal static Vector3 one => new Vector3(1, 1, 1);
+		public static Vector3 one => new Vector3(1, 1, 1);
 
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 

@@ -74,7 +74,7 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
                         loading.transform.parent = dText.transform;
                         loading.transform.localPosition = new Vector3(0, -100, 0);
                         loading.transform.rotation = new Quaternion(0, 0, 0, 0);
-                        loading.transform.localScale = new Vector3(1f, 1f, 1f);
+                        loading.transform.localScale = Vector3.one;
 
                         // When the Immersv ad is used, this clears AdMob's flag.
                         AdMobManager.instance.adReady = false;
@@ -93,7 +93,7 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
                             loading.transform.parent = dText.transform;
                             loading.transform.localPosition = new Vector3(0, -100, 0);
                             loading.transform.rotation = new Quaternion(0, 0, 0, 0);
-                            loading.transform.localScale = new Vector3(1f, 1f, 1f);
+                            loading.transform.localScale = Vector3.one;
                              
                             return TaskStatus.Success;
 
