@@ -32,9 +32,9 @@ namespace BehaviorDesigner.Runtime.Tasks.EGO
             pickSpecialImage = GameObject.Find("PickSpecialImage");
             pickSpecialAnimation = GameObject.Find("PickSpecialAnimation");
 
-            GameObject i = GetDefaultGameObject(inventoryItem.Value);
-            if(i != null)    
-                _itm = i.GetComponent<InventoryItem>();
+            GameObject item = GetDefaultGameObject(inventoryItem.Value);
+            if(item != null)    
+                _itm = item.GetComponent<InventoryItem>();
             timeLeft = animationTime;
         }
 
